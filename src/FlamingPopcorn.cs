@@ -77,12 +77,12 @@ public class FlamingPopcorn : GTA.Script
             // People are gathered once, within 25 m. Every later wave reuses this list, so each of
             // them is pushed in all five waves no matter how the radius grows. Cars and objects
             // are gathered again in each wave.
-            GTA.Ped[] world = World.GetPeds(this.Player.Character.Position, 25.0f);
+            GTA.Ped[] peds = World.GetPeds(this.Player.Character.Position, 25.0f);
             if (toggleSounds)
             {
                 externalSound.Play();
             }
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 // Exists is checked again in every wave because a person can disappear during the
                 // Waits. People inside a vehicle are skipped here and move only with the car.
@@ -135,7 +135,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 if (this.Exists(noobPed) && noobPed != this.Player.Character && !this.Exists(noobPed.CurrentVehicle))
                 {
@@ -167,7 +167,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 if (this.Exists(noobPed) && noobPed != this.Player.Character && !this.Exists(noobPed.CurrentVehicle))
                 {
@@ -212,7 +212,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 if (this.Exists(noobPed) && noobPed != this.Player.Character && !this.Exists(noobPed.CurrentVehicle))
                 {
@@ -255,7 +255,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 if (this.Exists(noobPed) && noobPed != this.Player.Character && !this.Exists(noobPed.CurrentVehicle))
                 {
@@ -298,7 +298,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            foreach (GTA.Ped noobPed in world)
+            foreach (GTA.Ped noobPed in peds)
             {
                 if (this.Exists(noobPed) && noobPed != this.Player.Character && !this.Exists(noobPed.CurrentVehicle))
                 {
