@@ -14,7 +14,7 @@ public class FlamingPopcorn : GTA.Script
 {
     SoundPlayer externalSound;
     AnimationSet AnimSet;
-    string AnimeName;
+    string AnimName;
     bool ready;
 
     bool toggleEffects, toggleSounds, showModInfo, modEnabled;
@@ -27,7 +27,7 @@ public class FlamingPopcorn : GTA.Script
         ConsoleCommand += new GTA.ConsoleEventHandler(this.console_CMD);
         PerFrameDrawing += new GTA.GraphicsEventHandler(GraphicsEventHandler);
 
-        AnimeName = "threaten";
+        AnimName = "threaten";
         ready = true;
         toggleEffects = true;
         toggleSounds = true;
@@ -69,7 +69,7 @@ public class FlamingPopcorn : GTA.Script
             // Cleared before the first Wait so that presses during the sequence are ignored. Only
             // general_tick sets it back to true.
             ready = false;
-            this.Player.Character.Animation.Play(AnimSet, AnimeName, 12.0f);
+            this.Player.Character.Animation.Play(AnimSet, AnimName, 12.0f);
 
             // Gives the gesture time to play before the first wave hits.
             Wait(750);
