@@ -25,7 +25,7 @@ public class FlamingPopcorn : GTA.Script
         KeyUp += new GTA.KeyEventHandler(this.keyUp);
         Tick += new EventHandler(this.general_tick);
         ConsoleCommand += new GTA.ConsoleEventHandler(this.console_CMD);
-        PerFrameDrawing += new GTA.GraphicsEventHandler(GraphicsEventHandler);
+        PerFrameDrawing += new GTA.GraphicsEventHandler(this.perFrameDrawing);
 
         AnimName = "threaten";
         ready = true;
@@ -415,7 +415,7 @@ public class FlamingPopcorn : GTA.Script
             }
         }
     }
-    private void GraphicsEventHandler(object sender, GraphicsEventArgs e)
+    private void perFrameDrawing(object sender, GraphicsEventArgs e)
     {
         if (showModInfo)
         {
