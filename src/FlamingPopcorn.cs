@@ -95,8 +95,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            GTA.Vehicle[] vehicles1 = World.GetVehicles(this.Player.Character.Position, 5.0f);
-            foreach (GTA.Vehicle car in vehicles1)
+            foreach (GTA.Vehicle car in World.GetVehicles(this.Player.Character.Position, 5.0f))
             {
                 // The player's own vehicle is left out. Standing on foot, the player has no
                 // current vehicle, so this test keeps every car.
@@ -117,8 +116,7 @@ public class FlamingPopcorn : GTA.Script
 
             // GetAllObjects takes no radius, so the distance filter below does the range check.
             // Each wave walks every object in the world.
-            GTA.Object[] objects1 = World.GetAllObjects();
-            foreach (GTA.Object crate in objects1)
+            foreach (GTA.Object crate in World.GetAllObjects())
             {
                 if (this.Exists(crate))
                 {
@@ -155,8 +153,7 @@ public class FlamingPopcorn : GTA.Script
 
             // Radii grow 5, 10, 15, 20, 25 m while the outward factor grows 2 to 6. Because the
             // rings overlap, a car within 5 m is lit and pushed in all five waves.
-            GTA.Vehicle[] vehicles2 = World.GetVehicles(this.Player.Character.Position, 10.0f);
-            foreach (GTA.Vehicle car in vehicles2)
+            foreach (GTA.Vehicle car in World.GetVehicles(this.Player.Character.Position, 10.0f))
             {
                 if (this.Exists(car) && car != this.Player.Character.CurrentVehicle)
                 {
@@ -176,8 +173,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            GTA.Object[] objects2 = World.GetAllObjects();
-            foreach (GTA.Object crate in objects2)
+            foreach (GTA.Object crate in World.GetAllObjects())
             {
                 if (this.Exists(crate))
                 {
@@ -200,8 +196,7 @@ public class FlamingPopcorn : GTA.Script
                 externalSound.Play();
             }
 
-            GTA.Vehicle[] vehicles3 = World.GetVehicles(this.Player.Character.Position, 15.0f);
-            foreach (GTA.Vehicle car in vehicles3)
+            foreach (GTA.Vehicle car in World.GetVehicles(this.Player.Character.Position, 15.0f))
             {
                 if (this.Exists(car) && car != this.Player.Character.CurrentVehicle)
                 {
@@ -221,8 +216,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            GTA.Object[] objects3 = World.GetAllObjects();
-            foreach (GTA.Object crate in objects3)
+            foreach (GTA.Object crate in World.GetAllObjects())
             {
                 if (this.Exists(crate))
                 {
@@ -243,8 +237,7 @@ public class FlamingPopcorn : GTA.Script
                 externalSound.Play();
             }
 
-            GTA.Vehicle[] vehicles4 = World.GetVehicles(this.Player.Character.Position, 20.0f);
-            foreach (GTA.Vehicle car in vehicles4)
+            foreach (GTA.Vehicle car in World.GetVehicles(this.Player.Character.Position, 20.0f))
             {
                 if (this.Exists(car) && car != this.Player.Character.CurrentVehicle)
                 {
@@ -264,8 +257,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            GTA.Object[] objects4 = World.GetAllObjects();
-            foreach (GTA.Object crate in objects4)
+            foreach (GTA.Object crate in World.GetAllObjects())
             {
                 if (this.Exists(crate))
                 {
@@ -286,8 +278,7 @@ public class FlamingPopcorn : GTA.Script
                 externalSound.Play();
             }
 
-            GTA.Vehicle[] vehicles5 = World.GetVehicles(this.Player.Character.Position, 25.0f);
-            foreach (GTA.Vehicle car in vehicles5)
+            foreach (GTA.Vehicle car in World.GetVehicles(this.Player.Character.Position, 25.0f))
             {
                 if (this.Exists(car) && car != this.Player.Character.CurrentVehicle)
                 {
@@ -307,8 +298,7 @@ public class FlamingPopcorn : GTA.Script
                 }
             }
 
-            GTA.Object[] objects5 = World.GetAllObjects();
-            foreach (GTA.Object crate in objects5)
+            foreach (GTA.Object crate in World.GetAllObjects())
             {
                 if (this.Exists(crate))
                 {
